@@ -15,7 +15,7 @@ namespace MQTT
         public Form1()
         {
             InitializeComponent();
-            client = new MqttClient("test.mosquitto.org");
+            client = new MqttClient(Environment.GetEnvironmentVariable("MQTT_BROKER") ?? "test.mosquitto.org");
             // register to message received
             client.MqttMsgPublishReceived += client_MqttMsgPublishReceived;
 

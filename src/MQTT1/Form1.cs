@@ -15,6 +15,7 @@ namespace MQTT
         public Form1()
         {
             InitializeComponent();
+            CreateHandle(); // messages on "test" may arrive before the window is shown
             client = new MqttClient(Environment.GetEnvironmentVariable("MQTT_BROKER") ?? "test.mosquitto.org");
             // register to message received
             client.MqttMsgPublishReceived += client_MqttMsgPublishReceived;
@@ -49,6 +50,7 @@ namespace MQTT
 
         private void client_MqttMsgPublishReceived(object sender, MqttMsgPublishEventArgs e)
         {
+            BeginInvoke(new Action(() => label1.Text = Encoding.UTF8.GetString(e.Message)));
         }
 
         private void button_click_qianjin(object sender, EventArgs e)

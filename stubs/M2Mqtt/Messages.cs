@@ -17,13 +17,9 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
 
     public class MqttMsgPublishedEventArgs : EventArgs
     {
-        public MqttMsgPublishedEventArgs(ushort messageId) { MessageId = messageId; }
-        public ushort MessageId { get; }
     }
 
     public class MqttMsgSubscribedEventArgs : EventArgs
     {
-        public MqttMsgSubscribedEventArgs(ushort messageId) { MessageId = messageId; }
-        public ushort MessageId { get; }
     }
 }

@@ -43,29 +43,25 @@ namespace uPLibrary.Networking.M2Mqtt
             new Thread(Receive) { IsBackground = true }.Start();
         }
 
-        public ushort Subscribe(string[] topics, byte[] qosLevels)
+        public void Subscribe(string[] topics, byte[] qosLevels)
         {
             var body = new MemoryStream();
-            ushort id = NextId();
-            WriteId(body, id);
+            WriteId(body, NextId());
             for (int i = 0; i < topics.Length; i++)
             {
                 WriteString(body, topics[i]);
                 body.WriteByte(qosLevels[i]);
             }
             Send(0x82, body);
-            return id;
         }
 
-        public ushort Publish(string topic, byte[] message, byte qosLevel, bool retain)
+        public void Publish(string topic, byte[] message, byte qosLevel, bool retain)
         {
             var body = new MemoryStream();
             WriteString(body, topic);
-            ushort id = qosLevel > 0 ? NextId() : (ushort)0;
-            if (qosLevel > 0) WriteId(body, id);
+            if (qosLevel > 0) WriteId(body, NextId());
             body.Write(message, 0, message.Length);
             Send(0x30 | qosLevel << 1 | (retain ? 1 : 0), body);
-            return id;
         }
 
         void Receive()
@@ -88,12 +84,12 @@ namespace uPLibrary.Networking.M2Mqtt
                             break;
                         case 4: // PUBACK
                         case 7: // PUBCOMP
-                            MqttMsgPublished?.Invoke(this, new MqttMsgPublishedEventArgs((ushort)id));
+                            MqttMsgPublished?.Invoke(this, new MqttMsgPublishedEventArgs());
                             break;
                         case 5: Send(0x62, id); break; // PUBREC: answer PUBREL
                         case 6: Send(0x70, id); break; // PUBREL: answer PUBCOMP
                         case 9: // SUBACK
-                            MqttMsgSubscribed?.Invoke(this, new MqttMsgSubscribedEventArgs((ushort)id));
+                            MqttMsgSubscribed?.Invoke(this, new MqttMsgSubscribedEventArgs());
                             break;
                     }
                 }
@@ -140,9 +136,9 @@ namespace uPLibrary.Networking.M2Mqtt
             lock (this) stream.Write(packet.GetBuffer(), 0, (int)packet.Length);
         }
 
-        ushort NextId()
+        int NextId()
         {
-            return (ushort)(Interlocked.Increment(ref lastId) % 65535 + 1);
+            return Interlocked.Increment(ref lastId) % 65535 + 1;
         }
 
         static void WriteId(MemoryStream s, int id)

@@ -23,6 +23,7 @@ namespace MQTT
 
             client.MqttMsgSubscribed += client_MqttMsgSubscribed;
             client.MqttMsgPublished += client_MqttMsgPublished;
+            FormClosed += (sender, e) => client.Disconnect();
 
             string clientId = Guid.NewGuid().ToString();
             client.Connect(clientId, "tester2", "tester");

@@ -12,6 +12,7 @@ namespace uPLibrary.Networking.M2Mqtt
     {
         readonly string host;
         NetworkStream stream;
+        Thread receiver;
         int lastId;
 
         public event EventHandler<MqttMsgPublishEventArgs> MqttMsgPublishReceived;
@@ -40,7 +41,14 @@ namespace uPLibrary.Networking.M2Mqtt
             if (ReadPacket(out ack) != 0x20 || ack[1] != 0)
                 throw new IOException("The broker refused the connection (return code " + ack[1] + ")");
             tcp.ReceiveTimeout = 0;
-            new Thread(Receive) { IsBackground = true }.Start();
+            (receiver = new Thread(Receive) { IsBackground = true }).Start();
+        }
+
+        public void Disconnect()
+        {
+            Send(0xE0, new MemoryStream()); // DISCONNECT
+            stream.Close();
+            receiver.Join();
         }
 
         public void Subscribe(string[] topics, byte[] qosLevels)
@@ -94,7 +102,7 @@ namespace uPLibrary.Networking.M2Mqtt
                     }
                 }
             }
-            catch (IOException) { } // the connection is closed
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException) { } // the connection is closed
         }
 
         int ReadPacket(out byte[] body)

@@ -90,6 +90,12 @@ namespace MQTT
                     WaitForLabel1(form, "waiting");
                     publisher.Publish("test", Encoding.UTF8.GetBytes("car ok"), 0, false);
                     WaitForLabel1(form, "car ok");
+                    Exception crash = null;
+                    AppDomain.CurrentDomain.UnhandledException += (sender, e) => crash = (Exception)e.ExceptionObject;
+                    form.Close();
+                    publisher.Publish("test", Encoding.UTF8.GetBytes("closed"), 0, false);
+                    Thread.Sleep(1000);
+                    Assert.Null(crash);
                 }
             }
             finally

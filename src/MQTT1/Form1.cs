@@ -67,7 +67,7 @@ namespace MQTT
 
             byte[] mggBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, 2 , false);
+            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
         }
         private void button_click_houtui(object sender, EventArgs e)
@@ -83,7 +83,7 @@ namespace MQTT
 
             byte[] mggBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, 2, false);
+            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
 
         }
@@ -102,7 +102,7 @@ namespace MQTT
 
             byte[] mggBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, 2, false);
+            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
 
         }
@@ -120,7 +120,7 @@ namespace MQTT
 
             byte[] mggBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, 2, false);
+            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
         }
 

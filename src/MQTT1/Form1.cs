@@ -59,15 +59,15 @@ namespace MQTT
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
 
-            CtrlJson actor1 = new CtrlJson
+            CtrlJson ctrl = new CtrlJson
             {
                 cmd = "forward"
             };
-            string result = serializer.Serialize(actor1);
+            string result = serializer.Serialize(ctrl);
 
-            byte[] mggBuf = Encoding.Default.GetBytes(result);
+            byte[] msgBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
+            client.Publish("OpenHarmony", msgBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
         }
         private void button_click_houtui(object sender, EventArgs e)
@@ -75,15 +75,15 @@ namespace MQTT
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
 
-            CtrlJson actor1 = new CtrlJson
+            CtrlJson ctrl = new CtrlJson
             {
                 cmd = "backward"
             };
-            string result = serializer.Serialize(actor1);
+            string result = serializer.Serialize(ctrl);
 
-            byte[] mggBuf = Encoding.Default.GetBytes(result);
+            byte[] msgBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
+            client.Publish("OpenHarmony", msgBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
 
         }
@@ -92,17 +92,17 @@ namespace MQTT
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
 
-            CtrlJson actor1 = new CtrlJson
+            CtrlJson ctrl = new CtrlJson
             {
                 cmd = "left"
 
 
             };
-            string result = serializer.Serialize(actor1);
+            string result = serializer.Serialize(ctrl);
 
-            byte[] mggBuf = Encoding.Default.GetBytes(result);
+            byte[] msgBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
+            client.Publish("OpenHarmony", msgBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
 
         }
@@ -111,16 +111,16 @@ namespace MQTT
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
 
-            CtrlJson actor1 = new CtrlJson
+            CtrlJson ctrl = new CtrlJson
             {
                 cmd = "right"
 
             };
-            string result = serializer.Serialize(actor1);
+            string result = serializer.Serialize(ctrl);
 
-            byte[] mggBuf = Encoding.Default.GetBytes(result);
+            byte[] msgBuf = Encoding.Default.GetBytes(result);
 
-            client.Publish("OpenHarmony", mggBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
+            client.Publish("OpenHarmony", msgBuf, MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
 
         }
 
